@@ -1,4 +1,5 @@
 using UnityEngine;
+using TCore;
 
 public class LevelItemObj : MonoBehaviour {
 	public int numLevel;

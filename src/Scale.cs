@@ -10,9 +10,7 @@ public class Scale : MonoBehaviour {
 		// Ratio is 1 at 3:2; for example 1920x1080 gives 921600/345600 = 2.67.
 		float _widthRatio = (float)(480 * Screen.width) / 
 				(float)(320 * Screen.height);
-		// The new x scale is computed from the y scale, so an object starting with unequal scales
-		// loses its x scale.
-		float _oldScaleX = gameObject.transform.localScale.y;
+		float _oldScaleX = gameObject.transform.localScale.x;
 		float _newScaleX = (float)(_oldScaleX * _widthRatio);
 		float _oldPositionX = gameObject.transform.localPosition.x;
 		float _newPositionX = (float)(_oldPositionX * _widthRatio);

@@ -1,0 +1,102 @@
+// Plain stand-in for the Google Mobile Ads service (GoogleMobileAds.Api), which is not reachable
+// here: an ad loads at once; a full-screen ad opens and closes when shown, and is then used up.
+using System;
+using System.Collections.Generic;
+
+namespace GoogleMobileAds.Api
+{
+	public enum Gender { Unknown, Male, Female }
+	public enum AdPosition { Top, Bottom }
+
+	public class AdSize
+	{
+		public static readonly AdSize SmartBanner = new AdSize ();
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
+
+	public class Reward : EventArgs
+	{
+		public string Type { get; set; }
+		public double Amount { get; set; }
+	}
+
+	public class AdRequest
+	{
+		public const string TestDeviceSimulator = "SIMULATOR";
+		public readonly List<string> TestDevices = new List<string> (), Keywords = new List<string> ();
+		public readonly Dictionary<string, string> Extras = new Dictionary<string, string> ();
+
+		public class Builder
+		{
+			readonly AdRequest request = new AdRequest ();
+			public Builder AddTestDevice (string id) { request.TestDevices.Add (id); return this; }
+			public Builder AddKeyword (string keyword) { request.Keywords.Add (keyword); return this; }
+			public Builder SetGender (Gender gender) { return this; }
+			public Builder SetBirthday (DateTime birthday) { return this; }
+			public Builder TagForChildDirectedTreatment (bool tag) { return this; }
+			public Builder AddExtra (string key, string value) { request.Extras[key] = value; return this; }
+			public AdRequest Build () { return request; }
+		}
+	}
+
+	public class Ad
+	{
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		protected bool loaded;
+
+		protected void Load ()
+		{
+			loaded = true;
+			if (OnAdLoaded != null) OnAdLoaded (this, EventArgs.Empty);
+		}
+		public bool IsLoaded () { return loaded; }
+		protected void Open ()
+		{
+			loaded = false;
+			if (OnAdOpening != null) OnAdOpening (this, EventArgs.Empty);
+		}
+		protected void Close ()
+		{
+			if (OnAdClosed != null) OnAdClosed (this, EventArgs.Empty);
+		}
+	}
+
+	public class BannerView : Ad
+	{
+		public bool Visible { get; private set; }
+		public BannerView (string adUnitId, AdSize adSize, AdPosition position) { }
+		public void LoadAd (AdRequest request) { Load (); }
+		public void Show () { Visible = true; }
+	}
+
+	public class InterstitialAd : Ad
+	{
+		public InterstitialAd (string adUnitId) { }
+		public void LoadAd (AdRequest request) { Load (); }
+		public void Show ()
+		{
+			if (!loaded) return;
+			Open ();
+			Close ();
+		}
+	}
+
+	public class RewardBasedVideoAd : Ad
+	{
+		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd ();
+		public event EventHandler<EventArgs> OnAdStarted;
+		public event EventHandler<Reward> OnAdRewarded;
+
+		public void LoadAd (AdRequest request, string adUnitId) { Load (); }
+		public void Show ()
+		{
+			if (!loaded) return;
+			Open ();
+			if (OnAdStarted != null) OnAdStarted (this, EventArgs.Empty);
+			if (OnAdRewarded != null) OnAdRewarded (this, new Reward { Type = "reward", Amount = 1 });
+			Close ();
+		}
+	}
+}
