@@ -396,14 +396,14 @@ namespace UnityEngine
 	public class Sprite : Object { }
 	public class SpriteRenderer : Behaviour { public Sprite sprite; }
 
-	// A placeholder clip: a looping source plays until stopped, another for half a second.
+	// A blank placeholder clip: a looping source plays until stopped, another until the end of the next frame.
 	public class AudioSource : Behaviour
 	{
 		public bool loop;
 		bool playing;
-		double startedAt;
-		public bool isPlaying { get { return playing && (loop || Engine.realNow - startedAt < 0.5); } }
-		public void Play() { playing = true; startedAt = Engine.realNow; }
+		int startedAt;
+		public bool isPlaying { get { return playing && (loop || Engine.frame <= startedAt + 1); } }
+		public void Play() { playing = true; startedAt = Engine.frame; }
 		public void Stop() { playing = false; }
 	}
 
@@ -437,12 +437,7 @@ namespace UnityEngine
 			Time.deltaTime = seconds * Time.timeScale;
 			now += Time.deltaTime;
 			realNow += seconds;
-			foreach (var m in Behaviours())
-				if (!m.started && Live(m))
-				{
-					m.started = true;
-					if (Call(m, "Start", null) is IEnumerator e) StartRoutine(m, e, null);
-				}
+			RunStarts();
 			foreach (var m in Behaviours())
 				if (m.started && Live(m)) Call(m, "Update", null);
 			foreach (var r in routines.ToArray())
@@ -486,8 +481,18 @@ namespace UnityEngine
 			try { if (SceneBuilder != null) SceneBuilder(name); }
 			finally { loading = false; }
 			foreach (var g in objects.Skip(before).ToArray()) if (g.transform.parent == null) Activate(g);
+			RunStarts();
 		}
 
+		static void RunStarts()
+		{
+			foreach (var m in Behaviours())
+				if (!m.started && Live(m))
+				{
+					m.started = true;
+					if (Call(m, "Start", null) is IEnumerator e) StartRoutine(m, e, null);
+				}
+		}
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
 			return objects.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray());
