@@ -26,7 +26,7 @@ public static class Commands
 			try { Engine.Step (Frame); } finally { Input.keysHeld.Remove (k); }
 			return;
 		} else if (a [0] == "wait") {
-			for (int i = (int)Math.Round (double.Parse (arg) * 30); i > 1; i--) Engine.Step (Frame);
+			for (int i = (int)Math.Round (double.Parse (arg, System.Globalization.CultureInfo.InvariantCulture) * 30); i > 1; i--) Engine.Step (Frame);
 		} else if (a [0] == "show") {
 			Console.WriteLine ("scene " + Application.loadedLevelName);
 			foreach (GameObject g in Engine.Objects)
