@@ -1,7 +1,6 @@
 // Plain stand-in for the Google Mobile Ads service (GoogleMobileAds.Api), which is not reachable
 // here: an ad loads at once; a full-screen ad opens and closes when shown, and is then used up.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -24,19 +23,16 @@ namespace GoogleMobileAds.Api
 	public class AdRequest
 	{
 		public const string TestDeviceSimulator = "SIMULATOR";
-		public readonly List<string> TestDevices = new List<string> (), Keywords = new List<string> ();
-		public readonly Dictionary<string, string> Extras = new Dictionary<string, string> ();
 
 		public class Builder
 		{
-			readonly AdRequest request = new AdRequest ();
-			public Builder AddTestDevice (string id) { request.TestDevices.Add (id); return this; }
-			public Builder AddKeyword (string keyword) { request.Keywords.Add (keyword); return this; }
+			public Builder AddTestDevice (string id) { return this; }
+			public Builder AddKeyword (string keyword) { return this; }
 			public Builder SetGender (Gender gender) { return this; }
 			public Builder SetBirthday (DateTime birthday) { return this; }
 			public Builder TagForChildDirectedTreatment (bool tag) { return this; }
-			public Builder AddExtra (string key, string value) { request.Extras[key] = value; return this; }
-			public AdRequest Build () { return request; }
+			public Builder AddExtra (string key, string value) { return this; }
+			public AdRequest Build () { return new AdRequest (); }
 		}
 	}
 
@@ -65,10 +61,9 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView : Ad
 	{
-		public bool Visible { get; private set; }
 		public BannerView (string adUnitId, AdSize adSize, AdPosition position) { }
 		public void LoadAd (AdRequest request) { Load (); }
-		public void Show () { Visible = true; }
+		public void Show () { }
 	}
 
 	public class InterstitialAd : Ad

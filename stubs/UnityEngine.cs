@@ -309,7 +309,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float time { get { return (float)Engine.now; } }
 	}
 
 	public static class Random
