@@ -81,9 +81,7 @@ namespace UnityEngine
 			if (value == active) return;
 			bool was = activeInHierarchy;
 			active = value;
-			if (Engine.loading) return;
-			if (!was && activeInHierarchy) Engine.Activate(this);
-			else if (was && !activeInHierarchy) Engine.Deactivate(this);
+			Engine.ActiveChanged(this, was);
 		}
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T AddComponent<T>() where T : Component, new()
@@ -199,9 +197,7 @@ namespace UnityEngine
 				parentTransform = value;
 				if (value != null) value.children.Add(this);
 				position = world;
-				if (Engine.loading) return;
-				if (!was && gameObject.activeInHierarchy) Engine.Activate(gameObject);
-				else if (was && !gameObject.activeInHierarchy) Engine.Deactivate(gameObject);
+				Engine.ActiveChanged(gameObject, was);
 			}
 		}
 		public int childCount { get { return children.Count; } }
@@ -501,6 +497,13 @@ namespace UnityEngine
 		{
 			if (!m.awoken) { m.awoken = true; Call(m, "Awake", null); }
 			if (m.isEnabled) Call(m, "OnEnable", null);
+		}
+		// Wakes or puts to sleep an object whose place in the active hierarchy has changed; a scene being built wakes after.
+		internal static void ActiveChanged(GameObject g, bool was)
+		{
+			if (loading) return;
+			if (!was && g.activeInHierarchy) Activate(g);
+			else if (was && !g.activeInHierarchy) Deactivate(g);
 		}
 		internal static void Activate(GameObject g)
 		{
