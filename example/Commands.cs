@@ -1,5 +1,6 @@
-// The host's commands: press, key, wait, show and prefs, each followed by one frame.
+// The host's commands: press, key, wait, mouse, hit, show and prefs, each followed by one frame.
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public static class Commands
@@ -27,6 +28,14 @@ public static class Commands
 			return;
 		} else if (a [0] == "wait") {
 			for (int i = (int)Math.Round (double.Parse (arg, System.Globalization.CultureInfo.InvariantCulture) * 30); i > 1; i--) Engine.Step (Frame);
+		} else if (a [0] == "mouse") {
+			Input.mousePosition = new Vector3 (float.Parse (arg, CultureInfo.InvariantCulture), float.Parse (a [2], CultureInfo.InvariantCulture), 0);
+		} else if (a [0] == "hit") {
+			// The stand-in for a trigger contact that Unity's physics would report.
+			GameObject go = GameObject.Find (arg), other = GameObject.Find (a [2]);
+			if (go == null) Console.WriteLine ("No object " + arg);
+			else if (other == null) Console.WriteLine ("No object " + a [2]);
+			else go.SendMessage ("OnTriggerEnter2D", other.GetComponent<Collider2D> ());
 		} else if (a [0] == "show") {
 			Console.WriteLine ("scene " + Application.loadedLevelName);
 			foreach (GameObject g in Engine.Objects)
@@ -52,6 +61,7 @@ public static class Commands
 		if (c != null) s += " clip=" + c.ClipRect.x + "," + c.ClipRect.y + "," + c.ClipRect.width + "," + c.ClipRect.height;
 		AudioSource au = go.GetComponent<AudioSource> ();
 		if (au != null && au.isPlaying) s += " playing";
+		if (go.GetComponent<SpriteRenderer> () != null) s += " at " + t.position;
 		Console.WriteLine (s);
 		foreach (Transform ch in t) Show (ch, indent + " ");
 	}

@@ -97,7 +97,11 @@ namespace UnityEngine
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (var m in components.OfType<MonoBehaviour>().ToArray())
-				if (Engine.FindMethod(m.GetType(), methodName) != null) { received = true; Engine.Call(m, methodName, value); }
+				if (Engine.FindMethod(m.GetType(), methodName) != null)
+				{
+					received = true;
+					if (Engine.Call(m, methodName, value) is IEnumerator e) Engine.StartRoutine(m, e, methodName);
+				}
 			if (!received) Engine.Log("SendMessage " + methodName + " has no receiver!");
 		}
 		public static GameObject Find(string name)

@@ -20,7 +20,7 @@ public class PlayTests : SceneTest
 		return Find<MainScene>();
 	}
 
-	// The ship, optionally after its 3 s spawn shield (started by its declared name; the script's own name is hidden).
+	// The ship, optionally after its 3 s spawn shield (sent by its declared name, as the host does; the script's own name is hidden).
 	static PlayerController Ship(bool unshield)
 	{
 		Do("press ReloadPlayer PlayerStart");
@@ -31,7 +31,7 @@ public class PlayTests : SceneTest
 
 	static void Unshield(PlayerController pc)
 	{
-		pc.StartCoroutine("RemoveShieldWhenStart");
+		Do("press " + pc.name + " RemoveShieldWhenStart");
 		Do("wait 3.1");
 	}
 
@@ -189,7 +189,7 @@ public class PlayTests : SceneTest
 		Do("wait 0.1");
 		Assert.True(pc == null);
 
-		ms.reloadPlayer.StartCoroutine("PlayerReload");
+		Do("press ReloadPlayer PlayerReload");
 		Do("wait 1.1");
 		PlayerController back = Find<PlayerController>();
 		Assert.NotNull(back);
@@ -336,13 +336,12 @@ public class PlayTests : SceneTest
 	{
 		MainScene ms = Start();
 		PlayerController pc = Ship(false);
-		GameObject r = ms.reloadPlayer.gameObject;
-		Input.mousePosition = new Vector3(160, 240, 0);
-		r.SendMessage("OnMouseDown");
+		Do("mouse 160 240");
+		Do("press ReloadPlayer OnMouseDown");
 		foreach (var (mx, my, x, y) in new[] { (200f, 240f, 0.8f, -3.9f), (1000f, 1000f, ms.posRightX_Cache - 0.26f, 2f), (-1000f, -1000f, ms.posLeftX_Cache + 0.26f, -4.2f) })
 		{
-			Input.mousePosition = new Vector3(mx, my, 0);
-			r.SendMessage("OnMouseDrag");
+			Do("mouse " + mx + " " + my);
+			Do("press ReloadPlayer OnMouseDrag");
 			Assert.Equal(x, pc.transform.position.x, 3);
 			Assert.Equal(y, pc.transform.position.y, 3);
 		}
