@@ -4,8 +4,8 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-	public enum Gender { Unknown, Male, Female }
-	public enum AdPosition { Top, Bottom }
+	public enum Gender { Male }
+	public enum AdPosition { Top }
 
 	public class AdSize
 	{

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !(o == null); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -115,7 +114,7 @@ namespace UnityEngine
 		internal GameObject owner;
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public string tag { get { return owner.tag; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 	}
@@ -234,7 +233,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
@@ -300,7 +298,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
 	public static class Time
@@ -325,7 +322,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { int v; return ints.TryGetValue(key, out v) ? v : 0; }
 		public static bool HasKey(string key) { return ints.ContainsKey(key); }
 		public static void DeleteAll() { ints.Clear(); }
-		public static void Save() { }
 	}
 
 	public enum SystemLanguage { English }
@@ -422,7 +418,7 @@ namespace UnityEngine
 		internal static string pendingLoad;
 		internal static bool loading;
 		internal static int frame;
-		internal static double now, realNow;
+		internal static double now;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
@@ -434,7 +430,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			now += Time.deltaTime;
-			realNow += seconds;
 			RunStarts();
 			foreach (var m in Behaviours())
 				if (m.started && Live(m)) Call(m, "Update", null);
@@ -458,7 +453,7 @@ namespace UnityEngine
 			pendingLoad = null;
 			PlayerPrefs.DeleteAll();
 			Time.timeScale = 1f;
-			now = realNow = 0;
+			now = 0;
 			Input.keysHeld.Clear();
 			Input.mousePosition = Vector3.zero;
 			Screen.width = 320;
