@@ -76,6 +76,11 @@ public class BossController : MonoBehaviour {
     }
     public void updateHP(float hpMinus)
     {
+        // A hit after hp reached 0 in the same frame finds the boss already dying.
+        if (hp <= 0)
+        {
+            return;
+        }
         hp -= hpMinus;
 
         parentHpFilledBoss_Cache.SetActive(true);
@@ -95,7 +100,8 @@ public class BossController : MonoBehaviour {
         tk2dClippedHpBoss.ClipRect = rect;
 
 
-        // Each hit shows the bar again and starts a new hide timer.
+        // Each hit shows the bar again and restarts the hide timer.
+        StopCoroutine(EncryptManager.getInstance().decode("JwETPxweBRgJJj8="));
         StartCoroutine(EncryptManager.getInstance().decode("JwETPxweBRgJJj8="));
         if (hp <= 0)
         {

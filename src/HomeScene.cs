@@ -45,9 +45,7 @@ public class HomeScene : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // GetKey is true on every frame while the key is held, so the popup sound replays each
-        // frame until release.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             SoundManager.PlayShowPopup();
             popupSetup.SetActive(false);

@@ -44,7 +44,7 @@ public class SelectLevelScene : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			TCore.SoundManager.PlayClickButton();
 			Application.LoadLevel(EncryptManager.getInstance().decode("JgAICQ==").ToString ());
 		}

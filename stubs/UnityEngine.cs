@@ -339,8 +339,10 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysHeldBefore = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
+		// True only on the first frame that the key is held.
+		public static bool GetKeyDown(KeyCode key) { return keysHeld.Contains(key) && !keysHeldBefore.Contains(key); }
 	}
 
 	public static class Screen
@@ -442,6 +444,8 @@ namespace UnityEngine
 			routines.RemoveAll(r => r.done);
 			foreach (var o in toDestroy.ToArray()) DestroyNow(o);
 			toDestroy.Clear();
+			Input.keysHeldBefore.Clear();
+			Input.keysHeldBefore.UnionWith(Input.keysHeld);
 			if (pendingLoad != null) LoadNow();
 		}
 
@@ -455,6 +459,7 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			now = 0;
 			Input.keysHeld.Clear();
+			Input.keysHeldBefore.Clear();
 			Input.mousePosition = Vector3.zero;
 			Screen.width = 320;
 			Screen.height = 480;

@@ -276,9 +276,10 @@ public class PlayTests : SceneTest
 		ms.enemyParentLvBoss.SetActive(true);
 		Do("wait 0.1");
 		BossController boss = Find<BossController>();
-		Bullet shot = Spawn(ShipBullet).GetComponent<Bullet>();
+		Bullet shot = Spawn(ShipBullet).GetComponent<Bullet>(), second = Spawn(ShipBullet).GetComponent<Bullet>();
 		shot.power = boss.hp;
 		Hit(shot, boss);
+		Hit(second, boss);
 		Assert.True(ms.isFinishLevel);
 		Assert.Equal(boss.numScore, ms.numScore);
 		Do("wait 1.1");
