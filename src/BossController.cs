@@ -85,7 +85,7 @@ public class BossController : MonoBehaviour {
 
         parentHpFilledBoss_Cache.SetActive(true);
         // Remaining fraction to clip offset. With hp 30 of 120, percent is 0.25 and x is -0.75.
-        float percent = (float)hp / (float)totalHpStart;
+        float percent = hp / totalHpStart;
         rect.x = -(1.0f - percent);
 
         // An overkill hit makes hp negative and percent below 0, so x is clamped into [-1, 0].
@@ -108,8 +108,7 @@ public class BossController : MonoBehaviour {
         
 			// One point is taken away per second the fight lasted. A long enough fight gives zero
 			// or negative score.
-			int numScore1 = numScore- timeBossDie;
-                MainScene.Instance.StartAddScore(numScore1);
+                MainScene.Instance.StartAddScore(numScore - timeBossDie);
             SoundManager.SoundBossDie();
             Transform clone;
 			clone = PoolManager.Pools[EncryptManager.getInstance().decode("PgAKAB8=")].Spawn(EncryptManager.getInstance().decode("KwkDCQ8YMykCCwIcKAUJXg=="), Vector3.zero, Quaternion.identity);
@@ -121,7 +120,7 @@ public class BossController : MonoBehaviour {
 
 			if (itemInEnemy != null && itemInEnemy.Count > 0) {
 
-                GameObject enemyObjectIns = (GameObject)Instantiate(itemInEnemy[Random.Range(0, itemInEnemy.Count)],
+                Instantiate(itemInEnemy[Random.Range(0, itemInEnemy.Count)],
 				                                                    this.gameObject.transform.localPosition,
 				                                                    Quaternion.identity);
 			}
@@ -184,7 +183,7 @@ public class BossController : MonoBehaviour {
                     int count = Random.Range(1, 4);
                     if (count == numberChooseShoot)
                     {
-							Transform bossBulletIns = PoolManager.Pools[EncryptManager.getInstance().decode("PgAKAB8=")].Spawn(EncryptManager.getInstance().decode("DBoJAAkYLgMfHQ=="), Vector3.zero, Quaternion.identity) as Transform;
+							Transform bossBulletIns = PoolManager.Pools[EncryptManager.getInstance().decode("PgAKAB8=")].Spawn(EncryptManager.getInstance().decode("DBoJAAkYLgMfHQ=="), Vector3.zero, Quaternion.identity);
                             bossBulletIns.localPosition = new Vector3(transGameObj_Cache.localPosition.x, transGameObj_Cache.localPosition.y, 10);
 
                             
@@ -241,7 +240,7 @@ public class BossController : MonoBehaviour {
             {
                 if (transGameObj_Cache.localPosition.x <= MainScene.Instance.posRightX_Cache)
                 {
-						Transform bossBulletIns = PoolManager.Pools[EncryptManager.getInstance().decode("PgAKAB8=")].Spawn(EncryptManager.getInstance().decode("DBoJAAkYLgMfHQ=="), Vector3.zero, Quaternion.identity) as Transform;
+						Transform bossBulletIns = PoolManager.Pools[EncryptManager.getInstance().decode("PgAKAB8=")].Spawn(EncryptManager.getInstance().decode("DBoJAAkYLgMfHQ=="), Vector3.zero, Quaternion.identity);
                         bossBulletIns.localPosition = new Vector3(transGameObj_Cache.localPosition.x, transGameObj_Cache.localPosition.y, 10);
 
                         MainScene.Instance.numEnemyBulletShow++;
@@ -315,7 +314,7 @@ public class BossController : MonoBehaviour {
                                     {
                                         gocbanY = (-i + 4) * 0.7f;
                                     }
-									Transform bossBulletIns = PoolManager.Pools [EncryptManager.getInstance ().decode ("PgAKAB8=")].Spawn (EncryptManager.getInstance ().decode ("DBoJAAkYKQIJAxY="), Vector3.zero, Quaternion.identity) as Transform;
+									Transform bossBulletIns = PoolManager.Pools [EncryptManager.getInstance ().decode ("PgAKAB8=")].Spawn (EncryptManager.getInstance ().decode ("DBoJAAkYKQIJAxY="), Vector3.zero, Quaternion.identity);
                                     bossBulletIns.localScale = new Vector3(0.65f, 0.65f, 1);
                                     bossBulletIns.localPosition = new Vector3(transGameObj_Cache.localPosition.x, transGameObj_Cache.localPosition.y, 10);
                                     bossBulletIns.gameObject.GetComponent<SpriteRenderer>().sprite = s5bulletBoss;
@@ -354,7 +353,7 @@ public class BossController : MonoBehaviour {
                                         gocbanY = (-i + 5) * 0.7f;
                                     }
 
-									Transform bossBulletIns = PoolManager.Pools [EncryptManager.getInstance ().decode("PgAKAB8=")].Spawn (EncryptManager.getInstance ().decode("DBoJAAkYKQIJAxY="), Vector3.zero, Quaternion.identity) as Transform;
+									Transform bossBulletIns = PoolManager.Pools [EncryptManager.getInstance ().decode("PgAKAB8=")].Spawn (EncryptManager.getInstance ().decode("DBoJAAkYKQIJAxY="), Vector3.zero, Quaternion.identity);
                                     
                                     bossBulletIns.localScale = new Vector3(0.69f, 0.69f, 1);
                                     bossBulletIns.localPosition = new Vector3(transGameObj_Cache.localPosition.x, transGameObj_Cache.localPosition.y, 10);

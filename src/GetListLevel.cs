@@ -35,11 +35,11 @@ public class GetListLevel : MonoBehaviour {
 			// the ship prefab changes.
 			if (_index % 20 == 0) {
 				GameObject _itemLevel = NGUITools.AddChild (t.gameObject, levelBossItem);
-				_itemLevel.name = EncryptManager.getInstance().decode("IgoTCQAlAh9M").ToString () + _index;
+				_itemLevel.name = EncryptManager.getInstance().decode("IgoTCQAlAh9M") + _index;
 				_itemLevel.gameObject.GetComponent<LevelItemObj>().SetLevel(_index);
 			} else {
 				GameObject _itemLevel = NGUITools.AddChild (t.gameObject, levelItem);
-				_itemLevel.name = EncryptManager.getInstance().decode("IgoTCQAlAh9M").ToString () + _index;
+				_itemLevel.name = EncryptManager.getInstance().decode("IgoTCQAlAh9M") + _index;
 				_itemLevel.gameObject.GetComponent<LevelItemObj>().SetLevel(_index);
 			}
 		}

@@ -9,8 +9,7 @@ public class LevelLoader : MonoBehaviour
 		// The path is relative to a Resources folder and has no extension. If the asset is
 		// missing, asset is null and asset.text throws.
 		TextAsset asset = Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-		T deserializedPerson = JsonReader.Deserialize<T> (asset.text);
-		return deserializedPerson;
+		return JsonReader.Deserialize<T> (asset.text);
 	}
 	#endregion
 
@@ -18,16 +17,14 @@ public class LevelLoader : MonoBehaviour
 	// Export Data from an object store in a string
 	public static string ExportDataString<T>(T inputDataObj) {
 		// JsonFx serializes public fields, the same ones ParserDataFromJsonString reads back.
-		string serializedPerson = JsonWriter.Serialize(inputDataObj);
-		return serializedPerson;
+		return JsonWriter.Serialize(inputDataObj);
 	}
 	#endregion
 
 	#region Parse For Json String
 	// Parse Object data from a string
 	public static  T ParserDataFromJsonString<T>(string json) {
-		T deserializedPerson = JsonReader.Deserialize<T> (json);
-		return deserializedPerson;
+		return JsonReader.Deserialize<T> (json);
 	}
 	#endregion
 }

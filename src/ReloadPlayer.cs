@@ -43,7 +43,7 @@ public class ReloadPlayer : MonoBehaviour {
 		
 		// Spawning is delayed by 0.6 seconds via Invoke, which looks the method up by name, so
 		// renaming the target method breaks it silently.
-		Invoke (EncryptManager.getInstance().decode("PgMEFQkePxgNHBs=").ToString(), 0.6f);
+		Invoke (EncryptManager.getInstance().decode("PgMEFQkePxgNHBs="), 0.6f);
 	}
 	
 	/// <summary>
@@ -60,14 +60,14 @@ public class ReloadPlayer : MonoBehaviour {
 		// transform cache is set.
 		playerDied = false;
 		MainScene.Instance.tk2dClippedHpPlayer.ClipRect = new Rect (0f, 0f, 1f, 1f);
-		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==").ToString ();
+		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==");
 	}
 	
 	/* For If Player Died */
 	public void StartRealoadPlayer(){
 		// The coroutine is started by name, so the target method's name must stay in step with
 		// this string.
-		StartCoroutine(EncryptManager.getInstance().decode("PgMEFQkePgkAAQ4B").ToString());
+		StartCoroutine(EncryptManager.getInstance().decode("PgMEFQkePgkAAQ4B"));
 	}
 	
 	/// <summary>
@@ -80,12 +80,12 @@ public class ReloadPlayer : MonoBehaviour {
 		player.transform.parent = gameObject.transform;
 		player.transform.localPosition = new Vector3(0f, -3.9f, 0f);
 		gameObject.GetComponent<BoxCollider>().enabled = true;
-		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==").ToString ();
+		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==");
 		playerInsComplete = player;
 		playerInsComplete_Transform = player.transform;
 		playerDied = false;
 		MainScene.Instance.tk2dClippedHpPlayer.ClipRect = new Rect (0f, 0f, 1f, 1f);
-		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==").ToString ();
+		MainScene.Instance.lHpPlayer.text = EncryptManager.getInstance().decode("X19VSQ==");
 	}
 	
 	private Vector3 screenPoint;

@@ -11,9 +11,9 @@ public class Scale : MonoBehaviour {
 		float _widthRatio = (float)(480 * Screen.width) / 
 				(float)(320 * Screen.height);
 		float _oldScaleX = gameObject.transform.localScale.x;
-		float _newScaleX = (float)(_oldScaleX * _widthRatio);
+		float _newScaleX = _oldScaleX * _widthRatio;
 		float _oldPositionX = gameObject.transform.localPosition.x;
-		float _newPositionX = (float)(_oldPositionX * _widthRatio);
+		float _newPositionX = _oldPositionX * _widthRatio;
 		gameObject.transform.localScale = new Vector3 (_newScaleX, gameObject.transform.localScale.y, 0.1f);
 		gameObject.transform.localPosition = new Vector3(_newPositionX, gameObject.transform.localPosition.y, 0f);
 	}

@@ -13,6 +13,6 @@ public class SelectLevelButton : MonoBehaviour {
 	/// </summary>
 	public void ButtonBack () {
 		TCore.SoundManager.PlayClickButton();
-		Application.LoadLevel(EncryptManager.getInstance().decode("JgAICQ==").ToString ());
+		Application.LoadLevel(EncryptManager.getInstance().decode("JgAICQ=="));
 	}
 }

@@ -46,7 +46,7 @@ public class SelectLevelScene : MonoBehaviour {
 	void Update () {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			TCore.SoundManager.PlayClickButton();
-			Application.LoadLevel(EncryptManager.getInstance().decode("JgAICQ==").ToString ());
+			Application.LoadLevel(EncryptManager.getInstance().decode("JgAICQ=="));
 		}
 	}
 }

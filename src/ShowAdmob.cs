@@ -108,19 +108,19 @@ public class ShowAdmob : MonoBehaviour {
 		// Every ad request carries the same test devices, keyword, targeting values and extra.
 		return new AdRequest.Builder()
 				.AddTestDevice(AdRequest.TestDeviceSimulator)
-				.AddTestDevice(EncryptManager.getInstance().decode("Xl5XX1hZWltUVy4nLygpKlxdXFxRWVpbVFUtLCwhKSo=").ToString ())
-				.AddKeyword(EncryptManager.getInstance().decode("CQ4ICQ==").ToString ())
+				.AddTestDevice(EncryptManager.getInstance().decode("Xl5XX1hZWltUVy4nLygpKlxdXFxRWVpbVFUtLCwhKSo="))
+				.AddKeyword(EncryptManager.getInstance().decode("CQ4ICQ=="))
 				.SetGender(Gender.Male)
 				.SetBirthday (new DateTime(1985, 1, 1))
 				.TagForChildDirectedTreatment(false)
-				.AddExtra(EncryptManager.getInstance().decode("DQAJAx4zDgs=").ToString (), EncryptManager.getInstance().decode("Vy1WXCoq").ToString ())
+				.AddExtra(EncryptManager.getInstance().decode("DQAJAx4zDgs="), EncryptManager.getInstance().decode("Vy1WXCoq"))
 				.Build();
 	}
 	
 	public void RequestRewardBasedVideo()
 	    {
 		// Rewarded ads use their own unit id here rather than the inspector fields.
-		string adBanerUnitId = EncryptManager.getInstance().decode("JyE2KT44My0iKj0qJSgzPik7Lz0hMy4tPykoMTksKCkjMy0oMTorJTgzJSgzJio3KQ==").ToString ();
+		string adBanerUnitId = EncryptManager.getInstance().decode("JyE2KT44My0iKj0qJSgzPik7Lz0hMy4tPykoMTksKCkjMy0oMTorJTgzJSgzJio3KQ==");
 	        this.rewardBasedVideo.LoadAd(createAdRequest(), adBanerUnitId);
 	    }
 	/* End Using Code */
@@ -133,7 +133,7 @@ public class ShowAdmob : MonoBehaviour {
     	if (interstitial.IsLoaded()) {
           interstitial.Show();
         } else {
-            print(EncryptManager.getInstance().decode("JwERCR4fGAUYBw4JTAUfTAIDGk8XCQ0IFUwVCxtL").ToString ());
+            print(EncryptManager.getInstance().decode("JwERCR4fGAUYBw4JTAUfTAIDGk8XCQ0IFUwVCxtL"));
         }
 	}
 
@@ -146,7 +146,7 @@ public class ShowAdmob : MonoBehaviour {
         if (this.rewardBasedVideo.IsLoaded()) {
             this.rewardBasedVideo.Show();
         } else {
-            print(EncryptManager.getInstance().decode("PAoSDR4ITA4NHQoBTBoFCAkDTg4BTAUfTAIDGk8XCQ0IFUwVCxtL").ToString ());
+            print(EncryptManager.getInstance().decode("PAoSDR4ITA4NHQoBTBoFCAkDTg4BTAUfTAIDGk8XCQ0IFUwVCxtL"));
         }
     }
 
@@ -157,17 +157,17 @@ public class ShowAdmob : MonoBehaviour {
 	
 	public void HandleAdLoaded(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJLQggAQ4BCQhMCRoJABtFHgkPCQUaCwtL").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJLQggAQ4BCQhMCRoJABtFHgkPCQUaCwtL"));
 	}
 	
 	public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJKg0FAgoBOAM+CQ8JBxkALQhMCRoJABtFHgkPCQUaCwtFGwUYBEwBCxwWDQsJVkw=").ToString () + args.Message);
+		print(EncryptManager.getInstance().decode("Jg4LCAAJKg0FAgoBOAM+CQ8JBxkALQhMCRoJABtFHgkPCQUaCwtFGwUYBEwBCxwWDQsJVkw=") + args.Message);
 	}
 	
 	public void HandleAdOpened(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgjHgoLCQhMCRoJABtFHgkPCQUaCws=").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgjHgoLCQhMCRoJABtFHgkPCQUaCws="));
 	}
 	
 	/// <summary>
@@ -175,17 +175,17 @@ public class ShowAdmob : MonoBehaviour {
 	/// </summary>
 	void HandleAdClosing(object sender, System.EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgvAgAWBQILTAkaCwERTB4JDwkFGAoB").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgvAgAWBQILTAkaCwERTB4JDwkFGAoB"));
 	}
 	
 	public void HandleAdClosed(object sender, System.EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgvAgAWCQhMCRoJABtFHgkPCQUaCws=").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJLQgvAgAWCQhMCRoJABtFHgkPCQUaCws="));
 	}
 	
 	public void HandleAdLeftApplication(object sender, System.EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJLQggCwkRLRwcAAUPDxsMAwJMCRoJABtFHgkPCQUaCws=").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJLQggCwkRLRwcAAUPDxsMAwJMCRoJABtFHgkPCQUaCws="));
 	}
 	#endregion
 	
@@ -196,17 +196,17 @@ public class ShowAdmob : MonoBehaviour {
 	
 	public void HandleInterstitialLoaded(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIgAECAkITAkaCwERTB4JDwkFGAoBQg==").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIgAECAkITAkaCwERTB4JDwkFGAoBQg=="));
 	}
 	
 	public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AKA4MAAkIOAMgAQ4BTAkaCQIYTh0ADwkFGgkIThgMGARMAQkfHQ4CCVZM").ToString () + args.Message);
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AKA4MAAkIOAMgAQ4BTAkaCQIYTh0ADwkFGgkIThgMGARMAQkfHQ4CCVZM") + args.Message);
 	}
 	
 	public void HandleInterstitialOpened(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIR8AAgkITAkaCwERTB4JDwkFGAoB").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIR8AAgkITAkaCwERTB4JDwkFGAoB"));
 	}
 	
 	/// <summary>
@@ -214,17 +214,17 @@ public class ShowAdmob : MonoBehaviour {
 	/// </summary>
 	void HandleInterstitialClosing(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0ALQMKHwUCC0wJGAoLGEweCQ8JBxkACA==").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0ALQMKHwUCC0wJGAoLGEweCQ8JBxkACA=="));
 	}
 	
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0ALQMKHwkITAkaCwERTB4JDwkFGAoB").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0ALQMKHwkITAkaCwERTB4JDwkFGAoB"));
 	}
 	
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIgoDGC0cHAAFDQ4RBQMCTAkaCwERTB4JDwkFGAoB").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJJQIYCx0WGAUYBQ0AIgoDGC0cHAAFDQ4RBQMCTAkaCwERTB4JDwkFGAoB"));
 	}
 	
 	
@@ -243,27 +243,27 @@ public class ShowAdmob : MonoBehaviour {
 	
 	public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyADDQgJCk8AGgkCGEweCwwABRoJCEI=").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyADDQgJCk8AGgkCGEweCwwABRoJCEI="));
 	}
 	
 	public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyoNBQAJCjsKIAMNCEwJGAoLGEweCQ8JBxkACEwbBRgETgIAHx8NCwlWTg==").ToString () + args.Message);
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyoNBQAJCjsKIAMNCEwJGAoLGEweCQ8JBxkACEwbBRgETgIAHx8NCwlWTg==") + args.Message);
 	}
 	
 	public void HandleRewardBasedVideoOpened(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyMcCQIJCk8AGgkCGEweCwwABRoJCA==").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyMcCQIJCk8AGgkCGEweCwwABRoJCA=="));
 	}
 	
 	public void HandleRewardBasedVideoStarted(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAz8YDR4YCwtFCRoJAhhMHAoGCQUaCQg=").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAz8YDR4YCwtFCRoJAhhMHAoGCQUaCQg="));
 	}
 	
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAy8AAx8JCk8AGgkCGEweCwwABRoJCA==").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAy8AAx8JCk8AGgkCGEweCwwABRoJCA=="));
 	}
 	
 	/// <summary>
@@ -273,12 +273,12 @@ public class ShowAdmob : MonoBehaviour {
 	{
 		string type = args.Type;
 		double amount = args.Amount;
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAz4JGw0eCgoBTAkaCQIYTh0ADwkFGgkITgkKHkw=").ToString () + amount.ToString() + EncryptManager.getInstance().decode("Tg==").ToString () + type);
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAz4JGw0eCgoBTAkaCQIYTh0ADwkFGgkITgkKHkw=") + amount.ToString() + EncryptManager.getInstance().decode("Tg==") + type);
 	}
 	
 	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
 	{
-		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyAJChgtHh8JBQ8NGAUDAE8AGgkCGEweCwwABRoJCA==").ToString ());
+		print(EncryptManager.getInstance().decode("Jg4LCAAJPgkbDx0BLg0fCQg6BwsAAyAJChgtHh8JBQ8NGAUDAE8AGgkCGEweCwwABRoJCA=="));
 	}
 	#endregion
 }
