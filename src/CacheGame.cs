@@ -16,7 +16,7 @@ public class CacheGame : MonoBehaviour {
         return PlayerPrefs.GetInt(EncryptManager.getInstance().decode("OgARDQAvAwUC"));
 	}
 
-    #region HighScride
+    #region HighScore
     public static void SetHighScore(int level, int score)
     {
         // One key per level: the decoded prefix with the level number appended. Level 7 and level

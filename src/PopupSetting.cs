@@ -35,8 +35,8 @@ public class PopupSetting : MonoBehaviour {
 	{
            // Toggle between 1 and 2. Any value other than 1, such as 0 on a fresh install, becomes
            // 1, so the first press always stores 1.
-           int a = PlayerPrefs.GetInt( EncryptManager.getInstance().decode("IxoWBQ86DQAZCw=="));
-		if(a==1)
+           int oldMusic = PlayerPrefs.GetInt( EncryptManager.getInstance().decode("IxoWBQ86DQAZCw=="));
+		if(oldMusic==1)
 		{
 			PlayerPrefs.SetInt( EncryptManager.getInstance().decode("IxoWBQ86DQAZCw=="),2);
 
@@ -48,7 +48,7 @@ public class PopupSetting : MonoBehaviour {
 
 		SoundManager.PlayClickButton ();
 
-          // The icon is refreshed from the stored value rather than from the local a, so it always
+          // The icon is refreshed from the stored value rather than from oldMusic, so it always
           // matches what was saved.
           if(PlayerPrefs.GetInt(EncryptManager.getInstance().decode("IxoWBQ86DQAZCw=="))==1){
 			HomeScene.Instance.btn_music.transform.GetChild (0).GetComponent<UISprite>().spriteName = EncryptManager.getInstance().decode("DBs6ARkfBQ8zAQkD");
@@ -64,8 +64,8 @@ public class PopupSetting : MonoBehaviour {
 	public void SoundButton()
 	{
 		// Same toggle rule as MusicButton: 1 becomes 2, anything else becomes 1.
-		int a = PlayerPrefs.GetInt(EncryptManager.getInstance().decode("PQAQAgg6DQAZCw=="));
-		if(a==1)
+		int oldSound = PlayerPrefs.GetInt(EncryptManager.getInstance().decode("PQAQAgg6DQAZCw=="));
+		if(oldSound==1)
 		{
 			PlayerPrefs.SetInt( EncryptManager.getInstance().decode("PQAQAgg6DQAZCw=="),2);
 		
@@ -83,8 +83,8 @@ public class PopupSetting : MonoBehaviour {
 			HomeScene.Instance.btn_sound.transform.GetChild (0).GetComponent<UISprite>().spriteName = EncryptManager.getInstance().decode("DBs6HwMZAggzAQE=");
 		}
         SoundManager.PlayHomeBG();
-		// Logs a, which is the value from before the toggle, not the new one.
-		Debug.Log( EncryptManager.getInstance().decode("BwERPwMZAghM")+a);
+		// Logs oldSound, which is the value from before the toggle, not the new one.
+		Debug.Log( EncryptManager.getInstance().decode("BwERPwMZAghM")+oldSound);
 	}
 
 	public void BackButton()

@@ -120,8 +120,8 @@ public class ShowAdmob : MonoBehaviour {
 	public void RequestRewardBasedVideo()
 	    {
 		// Rewarded ads use their own unit id here rather than the inspector fields.
-		string adBanerUnitId = EncryptManager.getInstance().decode("JyE2KT44My0iKj0qJSgzPik7Lz0hMy4tPykoMTksKCkjMy0oMTorJTgzJSgzJio3KQ==");
-	        this.rewardBasedVideo.LoadAd(createAdRequest(), adBanerUnitId);
+		string adUnitId = EncryptManager.getInstance().decode("JyE2KT44My0iKj0qJSgzPik7Lz0hMy4tPykoMTksKCkjMy0oMTorJTgzJSgzJio3KQ==");
+	        this.rewardBasedVideo.LoadAd(createAdRequest(), adUnitId);
 	    }
 	/* End Using Code */
 	
