@@ -1,4 +1,4 @@
-// Jobs 1 to 6 and 14: the menu, its settings, exit popup and links, the level map, and the ads.
+// The menu, its settings, exit popup and links, the level map, and the ads.
 using GoogleMobileAds.Api;
 using TCore;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 15 and 16: LevelLoader's JSON, the background scroll, the item spin and the screen stretch.
+// LevelLoader's JSON, the background scroll, the item spin and the screen stretch.
 using PathologicalGames;
 using UnityEngine;
 using Xunit;

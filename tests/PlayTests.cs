@@ -1,4 +1,4 @@
-// Jobs 7 to 13: the play scene, its pause, win and lose popups, the ship, enemies, bullets and items.
+// The play scene, its pause, win and lose popups, the ship, enemies, bullets and items.
 using System.Linq;
 using PathologicalGames;
 using UnityEngine;
